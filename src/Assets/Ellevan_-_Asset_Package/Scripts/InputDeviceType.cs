@@ -1,0 +1,7 @@
+public enum InputDeviceType
+{
+    KeyboardMouse,
+    XInputGamepad,
+    DualshockGamepad,
+    NintendoSwitchGamepad,
+}
