@@ -107,7 +107,7 @@ public class PlayerBody : MonoBehaviour
 
     public void Pause()
     {
-        
+        Time.timeScale = Time.timeScale == 0 ? 1 : 0;
     }
 
     protected virtual void Awake()

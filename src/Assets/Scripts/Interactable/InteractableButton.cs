@@ -4,7 +4,7 @@ using UnityEngine;
 public class InteractButton : MonoBehaviour
 {
     private Objective obj;
-    private GameObject buttonPressObject;
+    public GameObject buttonPressObject;
     private bool buttonPressed;
 
     private void Awake()

@@ -42,7 +42,7 @@ public class ObjectMirror : MonoBehaviour
 
     void Start()
     {
-        if (objectMirrorMode == MirrorMode.Orig)
+        if (objectMirrorMode == MirrorMode.Original)
         {
             CreateClone();
         }

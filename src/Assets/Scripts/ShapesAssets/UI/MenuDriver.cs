@@ -76,7 +76,7 @@ public class MenuDriver : MonoBehaviour
     {
         if (!m)
             return;
-        if (m.state - s > 0)
+        if (m.state - s >= 0)
             m.state -= s;
         Revalidate();
     }

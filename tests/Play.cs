@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityStandIn;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Runs the example's scenes through the stand-in's frames, keys held as a player holds them.
+static class Play
+{
+    public static readonly StringWriter Output = new StringWriter();
+
+    static Play()
+    {
+        Scenes.Register();
+        Console.SetOut(Output);
+    }
+
+    public static void Load(int scene)
+    {
+        Time.timeScale = 1;
+        Output.GetStringBuilder().Clear();
+        SceneManager.LoadScene(scene);
+        Host.Step();
+    }
+
+    public static void Hold(int frames, params string[] keys)
+    {
+        Array.ForEach(keys, Host.Press);
+        for (int i = 0; i < frames; i++)
+            Host.Step();
+        Array.ForEach(keys, Host.Release);
+    }
+
+    public static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(c => c.name == name);
+    public static PlayerBody Ice => PlayerController.instance.playerBodyLeft;
+    public static PlayerBody Golem => PlayerController.instance.playerBodyRight;
+}
