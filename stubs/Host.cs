@@ -68,9 +68,14 @@ namespace UnityStandIn
                 if (invoke.owner)
                     Call(invoke.owner, invoke.method);
             }
+            EndFrame();
+            ClearPresses();
+        }
+
+        static void ClearPresses()
+        {
             foreach (KeyControl key in Keyboard.current.keys.Values)
                 key.wasPressedThisFrame = false;
-            EndFrame();
         }
 
         internal static IEnumerable<T> Components<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>();
@@ -200,6 +205,7 @@ namespace UnityStandIn
             coroutines.Clear();
             invokes.Clear();
             Physics.touching.Clear();
+            ClearPresses();
             sceneIndex = nextScene;
             nextScene = -1;
             scenes[sceneIndex]();

@@ -14,7 +14,7 @@ public class MirrorTests
         Assert.Equal(MirrorDimension.Mirror, fire.objectMirrorDimension);
         Assert.Equal(MirrorMode.Copy, copy.objectMirrorMode);
         Assert.Equal(MirrorDimension.Reality, copy.objectMirrorDimension);
-        Assert.Equal(new Vector3(3, 0.5f, 3).ToString(), copy.transform.position.ToString());
+        Play.Near(new Vector3(3, 0.5f, 3), copy.transform.position);
 
         // mirror side: its model cleared, a frost glow spawned, light layer 2 only; reality: stone, light layer 1
         Assert.Equal(new[] { "Frost Glow(Clone)" }, fire.GetComponentsInChildren<Transform>().Skip(1).Select(t => t.name));
@@ -25,7 +25,7 @@ public class MirrorTests
 
         fire.transform.position = new Vector3(-2, 0.5f, 4);
         Play.Hold(1);
-        Assert.Equal(new Vector3(2, 0.5f, 4).ToString(), copy.transform.position.ToString());
+        Play.Near(new Vector3(2, 0.5f, 4), copy.transform.position);
 
         Play.Hold(1, "r");
         Play.Hold(1);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 using UnityStandIn;
 using Xunit;
@@ -36,6 +37,8 @@ static class Play
         Array.ForEach(keys, Host.Release);
     }
 
+    public static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.1f, $"{actual} is not near {expected}");
+    public static bool PlayerControlsOn => InputSystem.ListEnabledActions().Any(a => a.actionMap.name == "Player");
     public static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(c => c.name == name);
     public static PlayerBody Ice => PlayerController.instance.playerBodyLeft;
     public static PlayerBody Golem => PlayerController.instance.playerBodyRight;
