@@ -33,9 +33,7 @@ public class ElementTests
     public void TheIcePlayerPicksUpTheCompactFireAndDropsIt()
     {
         Play.Load(1);
-        Play.Hold(21, "d");
-        Play.Hold(10, "w");
-        Play.Hold(1, "e");
+        Play.IcePlayerWalksToTheFireAndShrinksIt();
         Play.Hold(160);
         Play.Hold(1, "e");
         Interactable fire = Play.Find<Interactable>("Fire");

@@ -37,6 +37,13 @@ static class Play
         Array.ForEach(keys, Host.Release);
     }
 
+    public static void IcePlayerWalksToTheFireAndShrinksIt()
+    {
+        Hold(21, "d");
+        Hold(10, "w");
+        Hold(1, "e");
+    }
+
     public static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.1f, $"{actual} is not near {expected}");
     public static bool PlayerControlsOn => InputSystem.ListEnabledActions().Any(a => a.actionMap.name == "Player");
     public static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(c => c.name == name);

@@ -70,9 +70,8 @@ public class PlayerTests
     public void EitherPauseKeyStopsPlayersAndShrinkingUntilPressedAgain()
     {
         Play.Load(1);
-        Play.Hold(21, "d");
-        Play.Hold(10, "w");
-        Play.Hold(10, "e");
+        Play.IcePlayerWalksToTheFireAndShrinksIt();
+        Play.Hold(10);
         Transform fire = Play.Find<Transform>("Fire");
         Play.Hold(1, "escape");
         float scale = fire.localScale.x;
