@@ -38,7 +38,6 @@ namespace UnityStandIn
         public static void Step()
         {
             EndFrame(); // a load asked for between frames, as the host's first one
-
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (InputAction action in InputSystem.ListEnabledActions())
