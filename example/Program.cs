@@ -23,10 +23,11 @@ public static class Program
         {
             List<string> keys = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
             int frames = 1;
-            if (keys.Count > 0 && int.TryParse(keys[keys.Count - 1], out frames))
+            if (keys.Count > 0 && int.TryParse(keys[keys.Count - 1], out int count))
+            {
+                frames = count;
                 keys.RemoveAt(keys.Count - 1);
-            else
-                frames = 1;
+            }
             keys.ForEach(Host.Press);
             MenuDriver menu = Object.FindObjectOfType<MenuDriver>();
             if (menu)

@@ -60,16 +60,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        public void SetActive(bool value)
-        {
-            if (value == activeSelf)
-                return;
-            if (!value)
-                Host.Sleep(Tree(false));
-            activeSelf = value;
-            if (value)
-                Host.Wake(Tree(false));
-        }
+        public void SetActive(bool value) => activeSelf = value;
 
         public bool CompareTag(string tag) => this.tag == tag;
 

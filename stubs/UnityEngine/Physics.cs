@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         public Vector3 velocity, angularVelocity;
         public float mass = 1, maxAngularVelocity = 7;
-        public bool isKinematic, useGravity = true, detectCollisions = true;
+        public bool isKinematic, detectCollisions = true;
         internal Vector3 velocityChange, angularVelocityChange;
 
         public void AddForce(Vector3 force, ForceMode mode) => velocityChange += force;
@@ -67,7 +67,7 @@ namespace UnityEngine
             {
                 if (!body.isKinematic)
                 {
-                    body.velocity += body.velocityChange + (body.useGravity ? new Vector3(0, -9.81f * step, 0) : Vector3.zero);
+                    body.velocity += body.velocityChange + new Vector3(0, -9.81f * step, 0);
                     body.angularVelocity += body.angularVelocityChange;
                     if (body.angularVelocity.magnitude > body.maxAngularVelocity)
                         body.angularVelocity = body.angularVelocity.normalized * body.maxAngularVelocity;
