@@ -135,7 +135,7 @@ namespace UnityStandIn
                 Call(b, message, argument);
         }
 
-        static void Call(MonoBehaviour b, string message, params object[] arguments)
+        internal static void Call(MonoBehaviour b, string message, params object[] arguments)
         {
             if (!messages.TryGetValue((b.GetType(), message), out MethodInfo method))
             {

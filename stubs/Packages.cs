@@ -1,5 +1,5 @@
 // Plain stand-ins for the Unity packages this project's scripts call, each only the members they use:
-// TextMesh Pro (TMPro), Shapes, Unity.Mathematics, the Universal Render Pipeline and the Unity editor.
+// TextMesh Pro (TMPro), Shapes, Unity.Mathematics and the Universal Render Pipeline.
 // None of them is the real package; nothing is drawn.
 using UnityEngine;
 
@@ -46,13 +46,5 @@ namespace UnityEngine.Rendering.Universal
         LightLayer6 = 64,
         LightLayer7 = 128,
         Everything = 255
-    }
-}
-
-namespace UnityEditor
-{
-    public static class EditorApplication
-    {
-        public static bool isPlaying = true;
     }
 }

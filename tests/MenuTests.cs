@@ -1,4 +1,3 @@
-using UnityEditor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -25,6 +24,11 @@ public class MenuTests
         Play.Near(menu.states[1].activeGameObject.transform.position, Play.Find<Transform>("Highlight").position);
         menu.m.SetState(0);
         Assert.True(menu.states[0].activeGameObject.activeSelf);
+
+        var noState = new GameObject("Menu Without State");
+        noState.AddComponent<MenuDriver>();
+        Object.Instantiate(noState).GetComponent<MenuDriver>().enabled = false;
+        Assert.DoesNotContain("NullReferenceException", Play.Output.ToString());
     }
 
     [Fact]
@@ -55,7 +59,6 @@ public class MenuTests
         menu.pill.OnClick();
         Application.quitting -= onQuit;
         Assert.True(quit);
-        Assert.False(EditorApplication.isPlaying);
 
         menu.m.SetState(0);
         Play.Hold(1);

@@ -48,6 +48,10 @@ public class PlayerTests
         float rising = ice.rb.velocity.y;
         Play.Hold(1, "space");
         Assert.True(ice.rb.velocity.y < rising);
+        var wall = new ContactPoint { point = ice.transform.position + Vector3.up, normal = Vector3.left, otherCollider = Play.Find<BoxCollider>("Floor") };
+        ice.GroundCheck(new Collision { contacts = new[] { wall } });
+        Play.Hold(1);
+        Assert.Equal(2, ice.currentJump);
         Play.Hold(200);
         Assert.True(ice.IsGrounded());
         Assert.Equal(0, ice.currentJump);
@@ -83,6 +87,11 @@ public class PlayerTests
         Play.Hold(30, "rightArrow");
         Assert.True(fire.localScale.x < scale);
         Assert.True(Play.Golem.transform.position.x > golem.x + 1);
+
+        PlayerController.instance.enabled = false;
+        PlayerController.instance.enabled = true;
+        Play.Hold(1, "escape");
+        Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]

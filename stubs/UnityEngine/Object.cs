@@ -114,7 +114,20 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
+        bool isEnabled = true;
+
+        // Turning a woken script off or on sends it OnDisable or OnEnable, as in Unity.
+        public bool enabled
+        {
+            get => isEnabled;
+            set
+            {
+                bool changed = value != isEnabled;
+                isEnabled = value;
+                if (changed && this is MonoBehaviour b && b.awoken && gameObject.activeInHierarchy)
+                    Host.Call(b, value ? "OnEnable" : "OnDisable");
+            }
+        }
     }
 
     public class MonoBehaviour : Behaviour

@@ -309,8 +309,6 @@ public class PlayerBody : MonoBehaviour
 
     public void GroundCheck(Collision collision)
     {
-        checkedForGroundThisFrame = true;
-
         GroundStatus sample;
         sample = new GroundStatus();
         sample.ResetGroundStatus();
@@ -338,6 +336,7 @@ public class PlayerBody : MonoBehaviour
 
                 groundStatus = sample;
                 foundGround = true;
+                checkedForGroundThisFrame = true;
             }
 
         }

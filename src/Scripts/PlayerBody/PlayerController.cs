@@ -152,14 +152,14 @@ public class PlayerController : MonoBehaviour
     void SubscribeInputControls()
     {
         //left player input mapping
-        controls.Player.LPInteract.started  += context => playerBodyLeft.Interact();
-        controls.Player.LPJump.started      += context => playerBodyLeft.QueueJump();
-        controls.Player.LPPause.started     += context => playerBodyLeft.Pause();
+        controls.Player.LPInteract.started  += OnLPInteract;
+        controls.Player.LPJump.started      += OnLPJump;
+        controls.Player.LPPause.started     += OnLPPause;
 
         //right player input mapping
-        controls.Player.RPInteract.started  += context => playerBodyRight.Interact();
-        controls.Player.RPJump.started      += context => playerBodyRight.QueueJump();
-        controls.Player.RPPause.started     += context => playerBodyRight.Pause();
+        controls.Player.RPInteract.started  += OnRPInteract;
+        controls.Player.RPJump.started      += OnRPJump;
+        controls.Player.RPPause.started     += OnRPPause;
 
         InputUser.onChange += OnInputUserDeviceChange;
 
@@ -171,17 +171,24 @@ public class PlayerController : MonoBehaviour
         controls.Player.Disable();
 
         //left player input mapping
-        controls.Player.LPInteract.started  -= context => playerBodyLeft.Interact();
-        controls.Player.LPJump.started      -= context => playerBodyLeft.QueueJump();
-        controls.Player.LPPause.started     -= context => playerBodyLeft.Pause();
+        controls.Player.LPInteract.started  -= OnLPInteract;
+        controls.Player.LPJump.started      -= OnLPJump;
+        controls.Player.LPPause.started     -= OnLPPause;
         
         //right player input mapping
-        controls.Player.RPInteract.started  -= context => playerBodyRight.Interact();
-        controls.Player.RPJump.started      -= context => playerBodyRight.QueueJump();
-        controls.Player.RPPause.started     -= context => playerBodyRight.Pause();
+        controls.Player.RPInteract.started  -= OnRPInteract;
+        controls.Player.RPJump.started      -= OnRPJump;
+        controls.Player.RPPause.started     -= OnRPPause;
 
         InputUser.onChange -= OnInputUserDeviceChange;
     }
+
+    void OnLPInteract(InputAction.CallbackContext context) => playerBodyLeft.Interact();
+    void OnLPJump(InputAction.CallbackContext context) => playerBodyLeft.QueueJump();
+    void OnLPPause(InputAction.CallbackContext context) => playerBodyLeft.Pause();
+    void OnRPInteract(InputAction.CallbackContext context) => playerBodyRight.Interact();
+    void OnRPJump(InputAction.CallbackContext context) => playerBodyRight.QueueJump();
+    void OnRPPause(InputAction.CallbackContext context) => playerBodyRight.Pause();
     
     public void SwitchActionMap(string mapName)
     {

@@ -88,6 +88,8 @@ public class MenuDriver : MonoBehaviour
 
     void OnEnable()
     {
+        if (!m)
+            return;
         m.Revalidate += Revalidate;
         m.addState += AddState;
         m.subtractState += SubtractState;
@@ -96,6 +98,8 @@ public class MenuDriver : MonoBehaviour
 
     void OnDisable()
     {
+        if (!m)
+            return;
         m.Revalidate -= Revalidate;
         m.addState -= AddState;
         m.subtractState -= SubtractState;
