@@ -43,7 +43,7 @@ public static class Scenes
         canvas.AddComponent<InputControlsSwitcher>();
 
         GameObject pillObject = Make("Pill", Vector3.zero, canvas.transform);
-        PIll pill = pillObject.AddComponent<PIll>();
+        Pill pill = pillObject.AddComponent<Pill>();
         pill.pill = pillObject.AddComponent<Line>();
         pill.pillText = pillObject.AddComponent<TMP_Text>();
         pill.pillContainer = pillObject.transform;

@@ -29,7 +29,7 @@ public class MenuDriver : MonoBehaviour
     public List<State> states = new List<State>();
     public MenuState m;
     public float transitionSpeed;
-    public PIll pill;
+    public Pill pill;
 
     public List<State> activeStates => states.Where(s => s.activeGameObject).ToList();
 

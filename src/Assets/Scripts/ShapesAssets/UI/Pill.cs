@@ -4,7 +4,7 @@ using Shapes;
 using TMPro;
 
 [ExecuteAlways]
-public class PIll : MonoBehaviour
+public class Pill : MonoBehaviour
 {
 	public Shapes.Line pill;
 	public Transform pillContainer;
