@@ -27,10 +27,10 @@ public class InteractablePoller : MonoBehaviour
         if(isCarrying) //DROP OBJECT (ICE = COMPACT, GOLEM = NORMAL)
         {
             isCarrying = false;
-            Rigidbody ritim = carriedObject.GetComponent<Rigidbody>();
-            ritim.isKinematic = false;
-            ritim.mass = 10000;
-            ritim.detectCollisions = true;
+            Rigidbody rb = carriedObject.GetComponent<Rigidbody>();
+            rb.isKinematic = false;
+            rb.mass = 10000;
+            rb.detectCollisions = true;
             carriedObject.transform.parent = null;
             carriedObject = null;
             pb.animator.Play("Empty State", 1);
@@ -42,10 +42,10 @@ public class InteractablePoller : MonoBehaviour
                 Debug.Log("Now carrying object!");
                 carriedObject = otherObjects[0];
                 isCarrying = true;
-                Rigidbody ritim = otherObjects[0].GetComponent<Rigidbody>();
-                ritim.isKinematic = true;
-                ritim.mass = 0;
-                ritim.detectCollisions = false;
+                Rigidbody rb = otherObjects[0].GetComponent<Rigidbody>();
+                rb.isKinematic = true;
+                rb.mass = 0;
+                rb.detectCollisions = false;
                 otherObjects[0].transform.parent = this.transform.GetChild(0);
                 otherObjects[0].transform.localPosition = Vector3.zero;
                 otherObjects[0].transform.localRotation = Quaternion.identity;

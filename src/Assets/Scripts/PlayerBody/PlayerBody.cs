@@ -309,8 +309,7 @@ public class PlayerBody : MonoBehaviour
 
     public void GroundCheck(Collision collision)
     {
-        GroundStatus sample;
-        sample = new GroundStatus();
+        GroundStatus sample = new GroundStatus();
         sample.ResetGroundStatus();
         bool foundGround = false;
 

@@ -15,13 +15,13 @@ public class MirrorSettingsSO : ScriptableObject
     {
         targetLayer = objectMirrorDimension == MirrorDimension.Reality ? LightLayerEnum.LightLayer1 : LightLayerEnum.LightLayer2;
 
-        Array og = Enum.GetValues(typeof(LightLayerEnum));
+        Array enumValues = Enum.GetValues(typeof(LightLayerEnum));
 
         foreach (Renderer r in msh.GetComponentsInChildren<Renderer>(true))
         {
             int newCode = (int)r.renderingLayerMask;
 
-            newCode = CalculateBitmask(newCode, og);
+            newCode = CalculateBitmask(newCode, enumValues);
 
             r.renderingLayerMask = (uint)newCode;
         }
